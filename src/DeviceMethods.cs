@@ -23,7 +23,7 @@ public class DeviceMethods : MonoBehaviour
 					StateManager.matchRoundState = MatchRoundState.ENDED;	
 					GameObject.Find("UI").GetComponent<Healthbar>().RoundEnded();
 					print("ring");
-				} else if(StateManager.matchRoundState == MatchRoundState.NOT_STARTED) {	
+				} else if(StateManager.matchRoundState == MatchRoundState.STARTED) {	
 					print("quit");
 					Application.Quit();
 				}
