@@ -23,10 +23,10 @@ public class ParticleTests
 			sparks.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = onlyDeactivate;
 		};
 		Engine.Launch("Particles");
-		for (int frame = 0; frame < 57; frame++) Engine.Step(1f / 30);
+		Host.Play("1.9");
 		Assert.True(sparks.activeSelf);
 
-		for (int frame = 0; frame < 18; frame++) Engine.Step(1f / 30);
+		Host.Play("0.6");
 		if (onlyDeactivate) {
 			Assert.False(sparks.activeSelf);
 			Assert.Contains(sparks, Engine.Objects());
