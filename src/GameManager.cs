@@ -258,7 +258,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public bool setBestScore () {
-		int bestScore = PlayerPrefs.GetInt ("BestScore", 2);
+		int bestScore = PlayerPrefs.GetInt ("BestScore", 0);
 
 		if (scoreCount > bestScore) {
 			PlayerPrefs.SetInt ("BestScore", scoreCount);
