@@ -17,14 +17,22 @@ public static class Host
 	/// </summary>
 	public static void Main(string[] args)
 	{
-		Register();
-		Engine.Launch(args.Length > 0 ? args[0] : "Splash");
-		Run(1);
+		Start(args.Length > 0 ? args[0] : "Splash");
 		Show();
 		for (string line; !Engine.quit && (line = Console.ReadLine()) != null;) {
 			Play(line.Trim());
 			Show();
 		}
+	}
+
+	/// <summary>
+	/// Launches the game from the scene and runs its first frame.
+	/// </summary>
+	public static void Start(string scene)
+	{
+		Register();
+		Engine.Launch(scene);
+		Run(1);
 	}
 
 	/// <summary>
@@ -218,6 +226,8 @@ public static class Host
 		punches.AddComponent<CanvasGroup>();
 		Tap("ButtonLeft", punches, manager.playerBoxer.leftKick);
 		Tap("ButtonRight", punches, manager.playerBoxer.rightKick);
-		New("Main Camera").AddComponent<Animator>();
+		var camera = New("Main Camera").AddComponent<Animator>();
+		camera.AddState("damageLeft", 1, "Camera_Shake_Left");
+		camera.AddState("damageRight", 1, "Camera_Shake_Right");
 	}
 }
