@@ -92,14 +92,14 @@ public static class Host
 		return New(name, parent).AddComponent<T>();
 	}
 
-	static Button Tap(string name, GameObject parent, UnityAction action)
+	static Button AddButton(string name, GameObject parent, UnityAction action)
 	{
 		var button = Add<Button>(name, parent);
 		button.onClick.AddListener(action);
 		return button;
 	}
 
-	static Slider Bar(string name, GameObject parent, float max)
+	static Slider AddSlider(string name, GameObject parent, float max)
 	{
 		var slider = Add<Slider>(name, parent);
 		slider.maxValue = max;
@@ -118,18 +118,18 @@ public static class Host
 			var share = New("ShareLinks");
 			var links = share.AddComponent<ShareLinks>();
 			share.AddComponent<DeviceMethods>();
-			Tap("ButtonBack", share, links.OnBackButton);
-			Tap("ButtonRate", share, links.OnRateMeButton);
-			Tap("ButtonFacebook", share, links.OnButtonFacebookShareClick);
-			Tap("ButtonTwitter", share, links.OnShareToTwitter);
-			Tap("ButtonGooglePlus", share, links.OnButtonGooglePlusClick);
-			Tap("ButtonYoutube", share, links.OnButtonSubscribeYoutubeClick);
+			AddButton("ButtonBack", share, links.OnBackButton);
+			AddButton("ButtonRate", share, links.OnRateMeButton);
+			AddButton("ButtonFacebook", share, links.OnButtonFacebookShareClick);
+			AddButton("ButtonTwitter", share, links.OnShareToTwitter);
+			AddButton("ButtonGooglePlus", share, links.OnButtonGooglePlusClick);
+			AddButton("ButtonYoutube", share, links.OnButtonSubscribeYoutubeClick);
 		};
 		Engine.Scenes["SceneSplash"] = () => New("SplashScreenController").AddComponent<SplashScreenController>();
 		Engine.Scenes["SceneMainMenu"] = () => {
 			var menu = New("MainMenu").AddComponent<MainMenuSceneManager>();
-			Tap("ButtonStart", menu.gameObject, menu.startGame);
-			Tap("ButtonExit", menu.gameObject, menu.exit);
+			AddButton("ButtonStart", menu.gameObject, menu.startGame);
+			AddButton("ButtonExit", menu.gameObject, menu.exit);
 		};
 		Engine.Scenes["SceneBoxing"] = Boxing;
 	}
@@ -143,21 +143,21 @@ public static class Host
 		ui.AddComponent<DeviceMethods>();
 		Add<Text>("TextKO", ui);
 		foreach (var boxer in new[] { "Enemy", "Player" }) {
-			New("Fill", New("Fill Area", Bar("SliderHealthOf" + boxer, ui, 100).gameObject));
-			Bar("SliderPowerOf" + boxer, ui, 100);
+			New("Fill", New("Fill Area", AddSlider("SliderHealthOf" + boxer, ui, 100).gameObject));
+			AddSlider("SliderPowerOf" + boxer, ui, 100);
 		}
 
 		var start = New("PanelRoundStart", ui);
 		start.AddComponent<Image>();
 		start.AddComponent<Animator>().AddState("panelround_moveup", 1, "PanelRound_MoveUp", (0.5f, "PlayBoxingBell"), (2f, "StartTheMatch"));
 		var panel = start.AddComponent<PanelRoundStartAnimationMethods>();
-		Tap("ButtonStart", start, panel.OnButtonStartClick);
-		Tap("ButtonLeaderboard", start, panel.OnFacebookLeaderboardClick);
+		AddButton("ButtonStart", start, panel.OnButtonStartClick);
+		AddButton("ButtonLeaderboard", start, panel.OnFacebookLeaderboardClick);
 		var end = New("PanelRoundEnd", ui);
 		Add<Text>("TextScore", end);
-		Tap("ButtonRestart", end, panel.OnButtonRestartClick);
-		Tap("ButtonExit", end, panel.OnButtonExitClick);
-		Tap("ButtonShare", end, healthbar.GotoFacebookLeaderboardScene);
+		AddButton("ButtonRestart", end, panel.OnButtonRestartClick);
+		AddButton("ButtonExit", end, panel.OnButtonExitClick);
+		AddButton("ButtonShare", end, healthbar.GotoFacebookLeaderboardScene);
 
 		var fx = New("FX");
 		foreach (var sound in new[] { "SoundIntroMusic", "SoundBoxingBell", "SoundEnemyWoosh", "SoundEnemyDefencing", "SoundEnemyHurt", "SoundPlayerHurt" }) {
@@ -167,8 +167,8 @@ public static class Host
 		player.AddComponent<Animator>();
 		var controls = player.AddComponent<PlayerControls>();
 		var buttons = New("PanelHitButtons", ui);
-		Tap("ButtonAttack", buttons, controls.PlayerAttack);
-		Tap("ButtonDefense", buttons, controls.PlayerDefense);
+		AddButton("ButtonAttack", buttons, controls.PlayerAttack);
+		AddButton("ButtonDefense", buttons, controls.PlayerDefense);
 
 		var enemy = New("Enemy").AddComponent<Animator>();
 		enemy.AddState("enemy_left_punch", 1, "Enemy_Left_Punch", (0.1f, "PlayEnemyWooshSound"));
@@ -217,15 +217,15 @@ public static class Host
 		gameOver.AddState("animate", 1, "GameOver");
 		gameOver.AddState("animate", 2, "GameOver_BestScore");
 		Add<Text>("ResultScoreText");
-		manager.slider = Bar("Slider", null, 10);
-		manager.replayButton = Tap("ButtonReplay", null, manager.newGame);
-		manager.exitButton = Tap("ButtonExit", null, manager.exitBoxingScene);
-		manager.pauseButton = Tap("ButtonPause", null, manager.pause);
-		manager.resumeButton = Tap("ButtonResume", null, manager.resume);
+		manager.slider = AddSlider("Slider", null, 10);
+		manager.replayButton = AddButton("ButtonReplay", null, manager.newGame);
+		manager.exitButton = AddButton("ButtonExit", null, manager.exitBoxingScene);
+		manager.pauseButton = AddButton("ButtonPause", null, manager.pause);
+		manager.resumeButton = AddButton("ButtonResume", null, manager.resume);
 		var punches = New("CanvasPunches");
 		punches.AddComponent<CanvasGroup>();
-		Tap("ButtonLeft", punches, manager.playerBoxer.leftKick);
-		Tap("ButtonRight", punches, manager.playerBoxer.rightKick);
+		AddButton("ButtonLeft", punches, manager.playerBoxer.leftKick);
+		AddButton("ButtonRight", punches, manager.playerBoxer.rightKick);
 		var camera = New("Main Camera").AddComponent<Animator>();
 		camera.AddState("damageLeft", 1, "Camera_Shake_Left");
 		camera.AddState("damageRight", 1, "Camera_Shake_Right");

@@ -83,11 +83,11 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		const string File = "playerprefs.txt";
+		const string Path = "playerprefs.txt";
 		static Dictionary<string, object> prefs;
 
-		static Dictionary<string, object> Prefs => prefs ??= System.IO.File.Exists(File)
-			? System.IO.File.ReadLines(File).Select(l => l.Split('\t')).ToDictionary(f => f[0],
+		static Dictionary<string, object> Prefs => prefs ??= File.Exists(Path)
+			? File.ReadLines(Path).Select(l => l.Split('\t')).ToDictionary(f => f[0],
 				f => f[1] == "int" ? (object)int.Parse(f[2]) : float.Parse(f[2], CultureInfo.InvariantCulture))
 			: new Dictionary<string, object>();
 
@@ -103,24 +103,25 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value)
 		{
-			Save(key, value);
+			Prefs[key] = value;
+			Save();
 		}
 
 		public static void SetFloat(string key, float value)
 		{
-			Save(key, value);
+			Prefs[key] = value;
+			Save();
 		}
 
 		public static void DeleteAll()
 		{
 			Prefs.Clear();
-			Save(null, null);
+			Save();
 		}
 
-		static void Save(string key, object value)
+		static void Save()
 		{
-			if (key != null) Prefs[key] = value;
-			System.IO.File.WriteAllLines(File, Prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : "float") + "\t"
+			File.WriteAllLines(Path, Prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : "float") + "\t"
 				+ Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
 		}
 	}

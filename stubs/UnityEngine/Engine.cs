@@ -245,8 +245,7 @@ namespace UnityEngine
 			if (parent == null) Engine.roots.Remove(gameObject);
 			else parent.children.Remove(this);
 			parent = p;
-			if (p == null) Engine.roots.Add(gameObject);
-			else p.children.Add(this);
+			p.children.Add(this);
 		}
 
 		public Transform Find(string n)
