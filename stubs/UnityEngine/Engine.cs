@@ -98,14 +98,16 @@ namespace UnityEngine
 			Each("LateUpdate");
 
 			// End of frame: destroyed objects leave, then a scene load replaces the scene.
-			foreach (var o in doomed) {
-				if (o.transform.parent == null) roots.Remove(o);
-				else o.transform.parent.children.Remove(o.transform);
+			if (doomed.Count > 0) {
+				foreach (var o in doomed) {
+					if (o.transform.parent == null) roots.Remove(o);
+					else o.transform.parent.children.Remove(o.transform);
+				}
+				doomed.Clear();
+				var live = Objects();
+				invokes.RemoveAll(i => !live.Contains(i.owner.gameObject));
+				coroutines.RemoveAll(c => !live.Contains(c.owner.gameObject));
 			}
-			doomed.Clear();
-			var live = Objects();
-			invokes.RemoveAll(i => !live.Contains(i.owner.gameObject));
-			coroutines.RemoveAll(c => !live.Contains(c.owner.gameObject));
 			if (nextScene == null) return false;
 			Load(nextScene);
 			return true;
