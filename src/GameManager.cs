@@ -228,7 +228,8 @@ public class GameManager : MonoBehaviour {
 		playerBoxer.enabled = false;
 
 		pauseButton.interactable = false;
-		resumeButton.interactable = true;
+		// A finished game has nothing to resume.
+		resumeButton.interactable = slider.value > slider.minValue;
 		exitButton.interactable = true;
 		replayButton.interactable = true;
 

@@ -85,10 +85,13 @@ public class Healthbar : MonoBehaviour {
     }
 
     /// <summary>
-    /// Can be reached from the timer and from either health bar, so one frame where both boxers
-    /// fall to zero calls it more than once.
+    /// Can be reached from the timer, either health bar and the back key. Once the end panel is
+    /// shown the round has ended, so a second call in the same frame does nothing.
     /// </summary>
     public void RoundEnded(){
+        if (PanelEnd.activeSelf){
+            return;
+        }
         PanelEnd.SetActive(true);
 
         // Show score

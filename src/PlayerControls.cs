@@ -78,9 +78,12 @@ public class PlayerControls : MonoBehaviour {
 
     /// <summary>
     /// Gives back 6 power after one second, usually enough to get off the empty bar, and shows the
-    /// buttons again.
+    /// buttons again. A recovery still queued when the round ends does nothing.
     /// </summary>
     void WaitForTired(){
+        if (StateManager.matchRoundState == MatchRoundState.ENDED){
+            return;
+        }
         UpdatePlayerPower(playerPowerIncrementVal);
         waitForTired = false;
         StateManager.playerState = PlayerState.IDLE;

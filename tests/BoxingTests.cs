@@ -133,6 +133,8 @@ public class BoxingTests : GameTest
 		Assert.Contains("ButtonLeft can't be tapped", Printed);
 		Play("0.8");
 		Assert.Contains("AdMob: interstitial shown", Printed);
+		Play("escape", "ButtonResume");
+		Assert.False(Manager.resumeButton.interactable || Manager.enemyBoxer.enabled || Manager.playerBoxer.enabled);
 	}
 
 	[Fact]
