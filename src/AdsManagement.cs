@@ -7,7 +7,7 @@ public class AdsManagement : MonoBehaviour
 
 	void Start ()
 	{
-		AdmobAd.Instance().LoadBannerAd(default(AdmobAd.BannerAdType), default(AdmobAd.AdLayout));
+		AdmobAd.Instance().LoadBannerAd(AdmobAd.BannerAdType.SMART_BANNER, AdmobAd.AdLayout.BOTTOM);
 
 		if (!Advertisement.isInitialized) {
 			Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID", false);
