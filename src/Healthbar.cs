@@ -273,16 +273,16 @@ public class Healthbar : MonoBehaviour {
         // Both thresholds are thirds of the slider range rounded down with integer division. For a
         // 0..100 slider they are 66 and 33, and they are compared to the value as is, without
         // adding minValue.
-        int twoThirst=((int)(2.0f * (sliderPowerOfEnemy.maxValue -sliderPowerOfEnemy.minValue) )/3) ;
-        int oneThirtd=(int)(((sliderPowerOfEnemy.maxValue - sliderPowerOfEnemy.minValue) )/3);
+        int twoThirds=((int)(2.0f * (sliderPowerOfEnemy.maxValue -sliderPowerOfEnemy.minValue) )/3) ;
+        int oneThird=(int)(((sliderPowerOfEnemy.maxValue - sliderPowerOfEnemy.minValue) )/3);
 
         ColorBlock c = sliderPowerOfEnemy.colors;
 
         // Only disabledColor is set, so the colour can only be seen if the slider is shown as
         // non-interactable.
-        if (sliderPowerOfEnemy.value > twoThirst){
+        if (sliderPowerOfEnemy.value > twoThirds){
             c.disabledColor=Color.green;
-        }else if (sliderPowerOfEnemy.value > oneThirtd){
+        }else if (sliderPowerOfEnemy.value > oneThird){
             c.disabledColor =Color.yellow;
         }else{
             c.disabledColor = Color.red;
@@ -302,14 +302,14 @@ public class Healthbar : MonoBehaviour {
             return;
         }
 
-        int twoThirst = ((int)(2*(sliderPowerOfPlayer.maxValue - sliderPowerOfPlayer.minValue)) / 3);
-        int oneThirtd = (int)((sliderPowerOfPlayer.maxValue - sliderPowerOfPlayer.minValue) / 3);
+        int twoThirds = ((int)(2*(sliderPowerOfPlayer.maxValue - sliderPowerOfPlayer.minValue)) / 3);
+        int oneThird = (int)((sliderPowerOfPlayer.maxValue - sliderPowerOfPlayer.minValue) / 3);
 
         ColorBlock c = sliderPowerOfPlayer.colors;
 
-        if (sliderPowerOfPlayer.value > twoThirst){
+        if (sliderPowerOfPlayer.value > twoThirds){
             c.disabledColor = Color.green;
-        }else if (sliderPowerOfPlayer.value > oneThirtd){
+        }else if (sliderPowerOfPlayer.value > oneThird){
             c.disabledColor = Color.yellow;
         }else{
             c.disabledColor = Color.red;
@@ -333,14 +333,14 @@ public class Healthbar : MonoBehaviour {
 
         }
 
-        int twoThirst = ((int)(2.0f * (sliderHealthOfEnemy.maxValue - sliderHealthOfEnemy.minValue)) / 3);
-        int oneThirtd = (int)(((sliderHealthOfEnemy.maxValue - sliderHealthOfEnemy.minValue)) / 3);
+        int twoThirds = ((int)(2.0f * (sliderHealthOfEnemy.maxValue - sliderHealthOfEnemy.minValue)) / 3);
+        int oneThird = (int)(((sliderHealthOfEnemy.maxValue - sliderHealthOfEnemy.minValue)) / 3);
 
         ColorBlock c = sliderHealthOfEnemy.colors;
 
-        if (sliderHealthOfEnemy.value > twoThirst){
+        if (sliderHealthOfEnemy.value > twoThirds){
             c.disabledColor = Color.green;
-        }else if (sliderHealthOfEnemy.value > oneThirtd){
+        }else if (sliderHealthOfEnemy.value > oneThird){
             c.disabledColor = Color.yellow;
         }else{
             c.disabledColor = Color.red;
@@ -361,14 +361,14 @@ public class Healthbar : MonoBehaviour {
             RoundEnded();
         }
 
-        int twoThirst = ((int)(2*(sliderHealthOfPlayer.maxValue - sliderHealthOfPlayer.minValue))/ 3);
-        int oneThirtd = (int)(((sliderHealthOfPlayer.maxValue - sliderHealthOfPlayer.minValue)) / 3);
+        int twoThirds = ((int)(2*(sliderHealthOfPlayer.maxValue - sliderHealthOfPlayer.minValue))/ 3);
+        int oneThird = (int)(((sliderHealthOfPlayer.maxValue - sliderHealthOfPlayer.minValue)) / 3);
 
         ColorBlock c = sliderHealthOfPlayer.colors;
 
-        if (sliderHealthOfPlayer.value > twoThirst){
+        if (sliderHealthOfPlayer.value > twoThirds){
             c.disabledColor = Color.green;
-        }else if (sliderHealthOfPlayer.value > oneThirtd){
+        }else if (sliderHealthOfPlayer.value > oneThird){
             c.disabledColor = Color.yellow;
         }else{
             c.disabledColor = Color.red;
